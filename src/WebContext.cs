@@ -3,9 +3,6 @@ namespace ScheduleView_EF_SL
     using System.ServiceModel.DomainServices.Client;
     using System.ServiceModel.DomainServices.Client.ApplicationServices;
     using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Ink;
-    using System.Windows.Media.Animation;
 
     /// <summary>
     /// WebContext class for controlling service operations.
