@@ -45,7 +45,8 @@ namespace System.ServiceModel.DomainServices.Client
         public LoadOperation<TEntity> Load<TEntity>(EntityQuery<TEntity> query) where TEntity : Entity
         {
             QueryResult<TEntity> result = this.domainClient.Query(query);
-            List<TEntity> entities = result.RootResults.Select(e => (TEntity)this.EntityContainer.GetEntitySet(typeof(TEntity)).Attach(e)).ToList();
+            EntitySet entitySet = this.EntityContainer.GetEntitySet(typeof(TEntity));
+            List<TEntity> entities = result.RootResults.Select(e => (TEntity)entitySet.Attach(e)).ToList();
             foreach (Entity included in result.IncludedResults)
             {
                 this.EntityContainer.GetEntitySet(included.GetType()).Attach(included);

@@ -74,7 +74,11 @@ namespace System.ServiceModel.DomainServices.Client
 
         internal void LeaveCollections()
         {
-            foreach (IEntityHolder holder in new List<IEntityHolder>(this.Holders ?? new List<IEntityHolder>()))
+            if (this.Holders == null)
+            {
+                return;
+            }
+            foreach (IEntityHolder holder in this.Holders.ToArray())
             {
                 holder.Drop(this);
             }
