@@ -111,6 +111,14 @@ namespace ScheduleView_EF_SL.Tests
             Assert.Equal(2, first.SqlResourceTypeId);
             Assert.Same(second, Assert.Single(room.SqlResources));
             Assert.Same(first, Assert.Single(person.SqlResources));
+
+            int removals = 0;
+            person.SqlResources.EntityRemoved += (s, e) => removals++;
+            person.SqlResources.Remove(first);
+
+            Assert.Null(first.SqlResourceTypeId);
+            Assert.Empty(person.SqlResources);
+            Assert.Equal(1, removals);
         }
 
         [Fact]
