@@ -28,11 +28,7 @@ namespace System.ServiceModel.DomainServices.Client
         {
             get
             {
-                if (this.assigned || this.parent.Set == null)
-                {
-                    return this.entity;
-                }
-                return this.parent.Set.Container.GetEntitySet<TEntity>().FirstOrDefault(this.filter);
+                return this.assigned ? this.entity : this.parent.ContextSet<TEntity>()?.FirstOrDefault(this.filter);
             }
             set
             {
@@ -88,9 +84,9 @@ namespace System.ServiceModel.DomainServices.Client
             this.held.Add(entity);
             (entity.Holders ??= new List<IEntityHolder>()).Add(this);
             this.attach(entity);
-            if (this.parent.Set != null && entity.Set == null)
+            if (entity.Set == null)
             {
-                this.parent.Set.Container.GetEntitySet<TEntity>().Add(entity);
+                this.parent.ContextSet<TEntity>()?.Add(entity);
             }
             this.OnChanged(entity, NotifyCollectionChangedAction.Add, this.EntityAdded);
         }
@@ -113,7 +109,7 @@ namespace System.ServiceModel.DomainServices.Client
 
         void IEntityHolder.Drop(Entity entity)
         {
-            this.Release((TEntity)entity);
+            this.Release(entity);
             this.OnChanged((TEntity)entity, NotifyCollectionChangedAction.Remove, this.EntityRemoved);
         }
 
@@ -129,14 +125,12 @@ namespace System.ServiceModel.DomainServices.Client
 
         private IEnumerable<TEntity> Entities()
         {
-            if (this.parent.Set == null)
-            {
-                return this.held.Cast<TEntity>();
-            }
-            return this.held.Cast<TEntity>().Concat(this.parent.Set.Container.GetEntitySet<TEntity>().Where(e => this.filter(e) && !this.held.Contains(e)));
+            EntitySet<TEntity> contextSet = this.parent.ContextSet<TEntity>();
+            IEnumerable<TEntity> held = this.held.Cast<TEntity>();
+            return contextSet == null ? held : held.Concat(contextSet.Where(e => this.filter(e) && !this.held.Contains(e)));
         }
 
-        private void Release(TEntity entity)
+        private void Release(Entity entity)
         {
             this.held.Remove(entity);
             entity.Holders?.Remove(this);

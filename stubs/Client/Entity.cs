@@ -72,6 +72,14 @@ namespace System.ServiceModel.DomainServices.Client
             Validator.ValidateProperty(value, new ValidationContext(this) { MemberName = propertyName });
         }
 
+        /// <summary>
+        /// The set of that type in this entity's context, or null while it is in none.
+        /// </summary>
+        internal EntitySet<TEntity> ContextSet<TEntity>() where TEntity : Entity
+        {
+            return this.Set?.Container.GetEntitySet<TEntity>();
+        }
+
         internal void LeaveCollections()
         {
             if (this.Holders == null)
