@@ -34,7 +34,7 @@ namespace ScheduleView_EF_SL.Web.AppData
         public static void AttachSqlResourceToSqlAppointment(SqlAppointmentResources r, SqlAppointment sqlAppointment, SqlResource sqlResource)
         {
             // Reading the property creates the entity reference before it is used below.
-            SqlResource currentSqlResource = r.SqlResource;
+            _ = r.SqlResource;
             r._sqlResource.Entity = sqlResource;
             r._sqlResourceId = sqlResource.SqlResourceId;
             r.SqlAppointment = sqlAppointment;
@@ -50,7 +50,7 @@ namespace ScheduleView_EF_SL.Web.AppData
         public static void AttachSqlAppointmentToSqlResource(SqlAppointmentResources r, SqlResource sqlResource, SqlAppointment sqlAppointment)
         {
             // Reading the property creates the entity reference before it is used below.
-            SqlAppointment currentSqlAppointment = r.SqlAppointment;
+            _ = r.SqlAppointment;
             r._sqlAppointment.Entity = sqlAppointment;
             r._sqlAppointmentId = sqlAppointment.SqlAppointmentId;
             r.SqlResource = sqlResource;

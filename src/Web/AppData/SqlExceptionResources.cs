@@ -33,7 +33,7 @@ namespace ScheduleView_EF_SL.Web.AppData
         {
             // Reading the property first lazily creates the _sqlResource reference, which the next
             // line dereferences directly.
-            SqlResource oldSqlResource = r.SqlResource;
+            _ = r.SqlResource;
             // The resource side is set on the field only, with no change events, so the record
             // already carries both keys while the appointment setter below adds it to the
             // appointment's collection.
@@ -59,7 +59,7 @@ namespace ScheduleView_EF_SL.Web.AppData
         {
             // Reading the property first lazily creates the _sqlExceptionAppointment reference,
             // which the next line dereferences directly.
-            SqlExceptionAppointment oldSqlExceptionAppointment = r.SqlExceptionAppointment;
+            _ = r.SqlExceptionAppointment;
             // This mirrors AttachSqlResourceToSqlExceptionAppointment with the roles swapped. The
             // appointment side is set on the field only, while the resource setter runs.
             r._sqlExceptionAppointment.Entity = sqlExceptionAppointment;
