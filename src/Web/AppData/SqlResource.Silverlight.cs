@@ -9,7 +9,7 @@ namespace ScheduleView_EF_SL.Web.AppData
     using System.Xml.Serialization;
 
     /// <summary>
-    /// Describes where the appointment will show during the chedule view event. Such resources are 
+    /// Describes where the appointment will show during the schedule view event. Such resources are 
     /// Room, Person, Event, etc.
     /// </summary>
     public sealed partial class SqlResource : Telerik.Windows.Controls.IResource, System.IEquatable<Telerik.Windows.Controls.IResource>

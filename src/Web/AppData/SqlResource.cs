@@ -7,7 +7,7 @@ namespace ScheduleView_EF_SL.Web.AppData
     using ScheduleView_EF_SL.Web.AppData.M2M4Ria;
 
     /// <summary>
-    /// ShceduleView resource.
+    /// ScheduleView resource.
     /// </summary>
     [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/ScheduleView_EF_SL.Web.AppData")]
     public sealed partial class SqlResource : Entity, IResource, System.IEquatable<Telerik.Windows.Controls.IResource>
